@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class LevelCompleteActions : MonoBehaviour {
+	public float TimeToComplete;
+	public abstract void HandleCompleteActions();
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class LevelPreStartActions : MonoBehaviour {
+	public float TimeToComplete;
+	public abstract void HandlePreLevel();
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SaveMesh : MonoBehaviour {
+
+	void Start () {
+		SaveAsset ();
+	}
+
+public void SaveAsset(){
+	}
+}
