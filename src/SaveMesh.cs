@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEditor;
 
 public class SaveMesh : MonoBehaviour {
 
@@ -7,5 +8,6 @@ public class SaveMesh : MonoBehaviour {
 	}
 
 public void SaveAsset(){
+		AssetDatabase.CreateAsset (GetComponent<MeshFilter> ().mesh, "Assets/" + gameObject.name + ".asset");
 	}
 }
