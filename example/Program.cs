@@ -81,7 +81,8 @@ public static class Program
 			return;
 		}
 		vehicle.position = place.transform.position;
-		EngineLoop.Run(0);
+		// Long enough for a physics step to see it there.
+		EngineLoop.Run(0.05f);
 	}
 
 	static void Look()
