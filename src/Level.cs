@@ -137,8 +137,7 @@ public class Level : MonoBehaviour {
 	
 	public void NextWaypoint()
 	{
-		// At the last waypoint the index stays put, so the same waypoint is initialised and marked
-		// again after LevelComplete.
+		// At the last waypoint the level completes and that waypoint stays current, with its marker.
 		if (CurrentWaypointNum < this.Waypoints.Count - 1)
 		{
 			CurrentWaypointNum++;
@@ -146,6 +145,7 @@ public class Level : MonoBehaviour {
 		else
 		{
             Game.Instance.LevelComplete();
+            return;
         }
 
 		Destroy (CurrentWaypoint.GetComponent< MapMarker >());

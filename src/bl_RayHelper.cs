@@ -22,6 +22,11 @@ public class bl_RayHelper : MonoBehaviour
                 // Only huds flagged ShowDynamically are shown and cached.
                 if (hit.transform.GetComponent<bl_Hud>().HudInfo.ShowDynamically)
                 {
+                    // A hud left for another one is hidden first.
+                    if (cacheHud != null && cacheHud != hit.transform.GetComponent<bl_Hud>())
+                    {
+                        cacheHud.Hide();
+                    }
                     cacheHud = hit.transform.GetComponent<bl_Hud>();
                     cacheHud.Show();
                 }
@@ -30,7 +35,8 @@ public class bl_RayHelper : MonoBehaviour
         }
         else
         {
-            // The cached hud is hidden only when the ray hits nothing at all.
+            // Besides a switch to another dynamic hud, the cached hud is hidden only when the ray
+            // hits nothing at all.
             if (cacheHud != null)
             {
                 cacheHud.Hide();
