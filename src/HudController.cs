@@ -78,16 +78,16 @@ public class HudController :MonoBehaviour
 		// Counter-rotates against roll, easing toward it at 10 × deltaTime per frame.
 		panelHudHorizon.localRotation = Quaternion.Lerp (panelHudHorizon.localRotation, Quaternion.Euler (0, 0, vehicle.transform.rotation.eulerAngles.z * -1), Time.deltaTime * 10);
 
-		float kz = vehicle.transform.localEulerAngles.x;
+		float pitch = vehicle.transform.localEulerAngles.x;
 		float imagePos = 0;
 		// localEulerAngles.x lies in 0–360. Angles under 90 move the ladder up, e.g. 10° × 17 =
 		// 170. Other angles are taken as 360 − x, e.g. 350 gives 10 × −17 = −170.
-		if (kz < 90) {
+		if (pitch < 90) {
 			imagePos = Mathf.Abs (0 - vehicle.transform.localEulerAngles.x);
 
 			imagePos *= amountPitchLadderMovesPerDegree;
 
-		} else if (kz >= 0) {
+		} else if (pitch >= 0) {
 			imagePos = 360 - vehicle.transform.localEulerAngles.x;
 
 			imagePos *= amountPitchLadderMovesPerDegree * -1;
