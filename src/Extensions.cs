@@ -31,6 +31,6 @@ public static class Extensions
 	   // Position is reset in world space, but rotation and scale are reset locally.
 	   trans.position = Vector3.zero;
 	   trans.localRotation = Quaternion.identity;
-	   trans.localScale = new Vector3(1,1,1);
+	   trans.localScale = Vector3.one;
 	}
 }
