@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Cameras;
 using Xunit;
 
-// Jobs 1-9 of the game's flow, played as the example plays them.
+// The game's flow, played as the example plays it.
 public class FlowTests : Play
 {
 	[Fact]

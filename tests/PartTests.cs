@@ -8,7 +8,7 @@ using UnityStandardAssets.Vehicles.Aeroplane;
 using Exploder;
 using Xunit;
 
-// Jobs 10-25: the parts that levels are made of, each in a small scene of its own.
+// The parts that levels are made of, each in a small scene of its own.
 public class PartTests : Play
 {
 	static GameObject Plane(Vector3 at, Vector3 euler, float speed)
